@@ -60,6 +60,7 @@ public class AU_ConnectionManager : Photon.MonoBehaviour {
 		if(playerName == string.Empty) //if player didn't set name, then
         playerName = "Player (" + UnityEngine.Random.Range(10, 999) + ")"; //set random name of player
 		PhotonNetwork.isMessageQueueRunning = true;
+		effects = GetComponent<AU_GUI>(); //menu effects sit beside the menu
         // Connects with the settings asset; the string is the game version, and only clients that
         // pass the same string see each other's rooms.
         PhotonNetwork.ConnectUsingSettings("g7smobileserver");
@@ -87,6 +88,7 @@ public class AU_ConnectionManager : Photon.MonoBehaviour {
 		this.alpha = 0; //adjust alpha value to 0
 		state = temp; //set state
 		loading = true;
+		effects.StartCoroutine_Auto(effects.ShowUp()); //pictures fade in with the menu
 		while (alpha < 2){ //while variable is smaller than two then
 			alpha += UnityEngine.Time.deltaTime / effectTime; //adjust alpha value
 			yield return 0;

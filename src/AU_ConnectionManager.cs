@@ -525,6 +525,7 @@ if (loading && state != 0)
 	public virtual void OnPhotonJoinRoomFailed()
 	{
 		Debug.Log("OnPhotonJoinRoomFailed()....     Called if a JoinRoom() call failed. Most likely because the room does not exist or the room is full.");
+		alpha = 2; //show the menu again, which connecting held at 0
 		// Each failure callback clears both flags, which brings the menu back and unlocks its
 		// controls.
 		connecting = false;
@@ -541,6 +542,7 @@ if (loading && state != 0)
 	public virtual void OnPhotonCreateRoomFailed()
 	{
 		Debug.Log("OnPhotonCreateRoomFailed()...... Called if a CreateRoom() call failed. Most likely because the room name is already in use");
+		alpha = 2; //show the menu again, which connecting held at 0
 		connecting = false;
 		loading = false;
 	}

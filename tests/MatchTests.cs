@@ -117,7 +117,7 @@ public class MatchTests {
 		Assert.True(avatar.GetComponent<PlayerDamage>().localPlayer);
 		Assert.False(manager.levelCamera.enabled || manager.audioListener.enabled);
 
-		manager.gameObject.SendMessage("PlayerKilled");
+		Engine.Broadcast("PlayerKilled");
 		Assert.True(manager.levelCamera.enabled && manager.audioListener.enabled);
 		Assert.Contains("[1] field Alice", game.Do("click Disconnect"));
 		Assert.Empty(PhotonServer.rooms);
@@ -128,7 +128,7 @@ public class MatchTests {
 		Game game = InGame("TDM");
 		List<string> made = TrackPrefabs();
 		game.Do("click Team1");
-		Find<AU_GameManager>().gameObject.SendMessage("PlayerKilled");
+		Engine.Broadcast("PlayerKilled");
 		game.Do("click Team2");
 		Assert.Equal(new[] { "SKIN1AK47", "SKIN2AK47" }, made);
 
@@ -196,7 +196,7 @@ public class MatchTests {
 		AudioSource Step(float speed) {
 			int before = Engine.objects.Count;
 			steps.controller.velocity = new Vector3(0, 0, speed);
-			avatar.SendMessage("OnControllerColliderHit", ground);
+			Engine.Broadcast("OnControllerColliderHit", ground);
 			return Engine.objects.Count > before ? Engine.objects.Last().GetComponent<AudioSource>() : null;
 		}
 		Assert.Null(Step(1));

@@ -63,12 +63,6 @@ namespace UnityEngine {
 					Engine.Call(b, "OnEnable");
 				}
 		}
-
-		// SendMessage style: every behaviour's method of that name
-		public void SendMessage(string methodName, params object[] args) {
-			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
-				Engine.Call(b, methodName, args);
-		}
 	}
 
 	public class Transform {

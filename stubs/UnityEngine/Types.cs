@@ -25,9 +25,7 @@ namespace UnityEngine {
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 	}
 
-	public struct Quaternion {
-		public float x, y, z, w;
-	}
+	public struct Quaternion {}
 
 	public struct Rect {
 		public float x, y, width, height;

@@ -26,9 +26,9 @@ public class Customizer : MonoBehaviour {
 
 	public void Start() {
 		M9BOOL = false;
-		// The M16 starts selected, but no skin flag is set, so Save stores nothing until a skin is
-		// picked.
+		// The M16 and Skin1 start selected, so Save always stores a model.
 		M16BOOL = true;
+		SKIN1 = true;
 		AK47BOOL = false;
 		save = "Save";
 	}
@@ -127,9 +127,8 @@ public class Customizer : MonoBehaviour {
 		GUILayout.BeginHorizontal();
 		GUILayout.Space(5);
 		if (GUILayout.Button("AK47", conGUI.customStyles[1], GUILayout.Width(110), GUILayout.Height(32))) {
-			// Choosing the AK47 also resets the soldier's material to Skin1, but it leaves the
-			// skin flags as they were.
-			Soldier.renderer.material = Skin1;
+			// Choosing the AK47 shows the soldier again in the chosen skin.
+			Soldier.renderer.material = SKIN3 ? Skin3 : SKIN2 ? Skin2 : Skin1;
 			PlayAudioClip(clickSound, transform.position, 1f);
 			AK47BOOL = true;
 			M9BOOL = false;
@@ -161,7 +160,6 @@ public class Customizer : MonoBehaviour {
 		if (GUILayout.Button(save, conGUI.customStyles[1], GUILayout.Width(110), GUILayout.Height(32))) {
 			PlayAudioClip(clickSound, transform.position, 1f);
 			if (SKIN1 && AK47BOOL) PlayerPrefs.SetString("PlayerModel", "SKIN1AK47");
-			// The label shows Saved even when no skin is set and nothing is written.
 			save = "Saved";
 			if (SKIN2 && AK47BOOL) PlayerPrefs.SetString("PlayerModel", "SKIN2AK47");
 			if (SKIN3 && AK47BOOL) PlayerPrefs.SetString("PlayerModel", "SKIN3AK47");

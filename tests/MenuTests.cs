@@ -84,11 +84,13 @@ public class MenuTests {
 		game.Do("click Customize");
 		Customizer customizer = Find<Customizer>();
 		Assert.True(customizer.M16.activeSelf);
+		Assert.Contains("button Saved", game.Do("click Save"));
+		Assert.Equal("SKIN1M16", PlayerPrefs.GetString("PlayerModel"));
 		game.Do("click Skin2");
 		game.Do("click M9");
 		Assert.Equal(new[] { false, true, false }, new[] { customizer.M16.activeSelf, customizer.M9.activeSelf, customizer.AK47.activeSelf });
 		Assert.Same(customizer.Skin2, customizer.Soldier.renderer.material);
-		Assert.Contains("button Saved", game.Do("click Save"));
+		game.Do("click Saved");
 		Assert.Equal("SKIN2M9", PlayerPrefs.GetString("PlayerModel"));
 		Assert.StartsWith("== MainMenu", game.Do("click Menu"));
 	}

@@ -43,13 +43,13 @@ public class AU_ConnectionManager : Photon.MonoBehaviour {
 	bool listRefreshed; //the variable is "true" when the server list is refreshed 
 	Vector2 scroll;	
 	public int[] maxPlayers; //max players allowed to join server (count of array - amount of variations)
-	int players;
+	int maxPlayersIndex;
 	public string MapSelected;
 	public string LevelName;
 	public string[] exampleCustomProps; //name of levels to create
 	public string[] GameModes; //gamemodes		
-	int num; //amount of level name
-	int num2; //amount of gamemodes name
+	int mapIndex; //index of the selected level name
+	int modeIndex; //index of the selected gamemode
 	public string LevelDataName;
 	
 	public virtual void  Start (){
@@ -80,13 +80,13 @@ public class AU_ConnectionManager : Photon.MonoBehaviour {
 	
 
 	/// <summary>
-	/// Switches to state temp at once and fades the menu in: alpha climbs from 0 to 2 in 0.6
+	/// Switches to state newState at once and fades the menu in: alpha climbs from 0 to 2 in 0.6
 	/// seconds at effectTime 0.3, and colors clamp at 1, so the menu is fully shown after 0.3
 	/// seconds and controls stay locked for the rest.
 	/// </summary>
-	public virtual System.Collections.IEnumerator FadeGUI ( int temp  ){
+	public virtual System.Collections.IEnumerator FadeGUI ( int newState  ){
 		this.alpha = 0; //adjust alpha value to 0
-		state = temp; //set state
+		state = newState; //set state
 		loading = true;
 		effects.StartCoroutine_Auto(effects.ShowUp()); //pictures fade in with the menu
 		while (alpha < 2){ //while variable is smaller than two then
@@ -244,21 +244,21 @@ if (loading && state != 0)
 					UnityEngine.GUI.Box(new UnityEngine.Rect(30, 70, 150, 30), "Max Players: ");
 					//Max Players
 					//max players allowed to join server -> you can adjust array below (set count of numbers to adjust count of max player variation)		
-		if(GUI.Button(new Rect(200, 70, 40, 30), "<<", "Box")&& players < maxPlayers.Length){
-			players--;
+		if(GUI.Button(new Rect(200, 70, 40, 30), "<<", "Box")&& maxPlayersIndex < maxPlayers.Length){
+			maxPlayersIndex--;
 
-			if(players < 0)
-			players = maxPlayers.Length - 1;
+			if(maxPlayersIndex < 0)
+			maxPlayersIndex = maxPlayers.Length - 1;
 		}
 		// Throws IndexOutOfRange if maxPlayers is empty; exampleCustomProps and GameModes below
 		// have the same need.
-		GUI.Box(new Rect(260, 70, 100 , 30), maxPlayers[players].ToString());
+		GUI.Box(new Rect(260, 70, 100 , 30), maxPlayers[maxPlayersIndex].ToString());
 		
-		if(GUI.Button(new Rect(380, 70, 40, 30), ">>", "Box")&& players < maxPlayers.Length){
-			players++;
+		if(GUI.Button(new Rect(380, 70, 40, 30), ">>", "Box")&& maxPlayersIndex < maxPlayers.Length){
+			maxPlayersIndex++;
 
-			if(players > maxPlayers.Length - 1)
-			players = 0;
+			if(maxPlayersIndex > maxPlayers.Length - 1)
+			maxPlayersIndex = 0;
 		}
 		
 		//select level (scenes) that will be played (adjust "exampleCustomProps" array to select what you want)		
@@ -266,37 +266,37 @@ if (loading && state != 0)
 		
 		//select level here
 		//set the array as you want and as many level as you want
-					if(GUI.Button(new Rect(200, 110, 40, 30), "<<", "Box")&& num < exampleCustomProps.Length){
-			num--;
+					if(GUI.Button(new Rect(200, 110, 40, 30), "<<", "Box")&& mapIndex < exampleCustomProps.Length){
+			mapIndex--;
 			
-			if(num < 0)
-			num = exampleCustomProps.Length - 1;
+			if(mapIndex < 0)
+			mapIndex = exampleCustomProps.Length - 1;
 		}
 		
 		//select gamemode here
 		GUI.Box(new Rect(30, 150, 150, 30), "Game Mode: ");
 		
-		if(GUI.Button(new Rect(200, 150, 40, 30), "<<", "Box")&& num2 < GameModes.Length){
-			num2--;
+		if(GUI.Button(new Rect(200, 150, 40, 30), "<<", "Box")&& modeIndex < GameModes.Length){
+			modeIndex--;
 			
-			if(num2 < 0)
-			num2 = GameModes.Length - 1;
+			if(modeIndex < 0)
+			modeIndex = GameModes.Length - 1;
 		}
-		GUI.Box(new Rect(260, 110, 100 , 30), exampleCustomProps[num].ToString());
+		GUI.Box(new Rect(260, 110, 100 , 30), exampleCustomProps[mapIndex]);
 		
-		if(GUI.Button(new Rect(380, 110, 40, 30), ">>", "Box")&& num < exampleCustomProps.Length){
-			num++;
+		if(GUI.Button(new Rect(380, 110, 40, 30), ">>", "Box")&& mapIndex < exampleCustomProps.Length){
+			mapIndex++;
 			
-			if(num > exampleCustomProps.Length - 1)
-			num = 0;
+			if(mapIndex > exampleCustomProps.Length - 1)
+			mapIndex = 0;
 		}
-		GUI.Box(new Rect(260, 150, 100 , 30), GameModes[num2].ToString());
+		GUI.Box(new Rect(260, 150, 100 , 30), GameModes[modeIndex]);
 		
-		if(GUI.Button(new Rect(380, 150, 40, 30), ">>", "Box")&& num2 < GameModes.Length){
-			num2++;
+		if(GUI.Button(new Rect(380, 150, 40, 30), ">>", "Box")&& modeIndex < GameModes.Length){
+			modeIndex++;
 			
-			if(num2 > GameModes.Length - 1)
-			num2 = 0;
+			if(modeIndex > GameModes.Length - 1)
+			modeIndex = 0;
 		}
 		
 		GUILayout.BeginHorizontal();	
@@ -304,7 +304,7 @@ if (loading && state != 0)
 			if(GUI.Button(new Rect(290, 196, 150, 35), "Create Game", conGUI.customStyles[1])){ //button to create room	
 					//settings players	
 					PhotonNetwork.player.name = playerName; //set player name						
-					MapSelected = exampleCustomProps[num].ToString();
+					MapSelected = exampleCustomProps[mapIndex];
 					
 			// customProps is built but never passed on; the room uses only myCustomProperties.
 			Hashtable customProps = new Hashtable();
@@ -313,14 +313,14 @@ if (loading && state != 0)
 			Hashtable myCustomProperties = new Hashtable();			
 		// "MyString" holds the scene name that every client loads in OnJoinedRoom, so each
 		// exampleCustomProps entry must name a scene in the build.
-		myCustomProperties["MyString"] = exampleCustomProps[num].ToString(); //set level name property based on the array element number
-		myCustomProperties["GameMode"] = GameModes[num2].ToString(); //set GameMode property based on the array element number
+		myCustomProperties["MyString"] = exampleCustomProps[mapIndex]; //set level name property based on the array element number
+		myCustomProperties["GameMode"] = GameModes[modeIndex]; //set GameMode property based on the array element number
 					
 		// Only properties listed here are sent to the lobby; ServerList reads both keys, so
 		// removing either one breaks the list.
 		string[] customPropsToExpose = new string[] { "MyString", "GameMode" }; //store (concatenate) cutom properties 
 					
-                    PhotonNetwork.CreateRoom( hostName, true, true, maxPlayers[players], myCustomProperties, customPropsToExpose ); //create room with properties we created above
+                    PhotonNetwork.CreateRoom( hostName, true, true, maxPlayers[maxPlayersIndex], myCustomProperties, customPropsToExpose ); //create room with properties we created above
 					// Hides the menu until OnJoinedRoom loads the level or a failure callback
 					// clears connecting.
 					connecting = true;
@@ -508,14 +508,11 @@ if (loading && state != 0)
 	/// </summary>
 	public virtual System.Collections.IEnumerator OnJoinedRoom()
 	{
-		string current = null;
-		string gamemode = null;
 		Debug.Log("Room: " + PhotonNetwork.room.name + "_   OnJoinedRoom() called by PUN. Now this client is in a room.");
 		connecting = true;
 		PhotonNetwork.isMessageQueueRunning = false;
 		yield return new WaitForSeconds(1);	
-		current = ((string) PhotonNetwork.room.customProperties["MyString"]);
-		gamemode = ((string) PhotonNetwork.room.customProperties["GameMode"]);
+		string current = (string)PhotonNetwork.room.customProperties["MyString"];
 
 		// Loads the scene named by the room's "MyString" property; a missing or wrong name fails
 		// here.

@@ -9,12 +9,12 @@ using Object = UnityEngine.Object;
 	public string folderName = string.Empty; //ADD RESOURCES FOLDER NAME IN THE INSPECTOR!!!
 	public UnityScript.Lang.Array pictures = new UnityScript.Lang.Array(); //images from "folderName" folder
 	int counter; //picture count from array 
-	int counter2; //loading picture count
+	int loadingCounter; //loading picture count
 	float showRate; //time when picture is showing up
 	float nextRate; //time when other (next) picture will show up
 	bool readyToShow = true; //readyToShow bool (is "true" when we can show another picture)
 	float random; //random size texture (texture will not be static)
-	float random2; //random size texture 2
+	float sizeFactor; //random size factor of the texture
 	float locRandom; //random texture size
 	float alpha = 1; //value of render transparency of our textures
 	public AU_ConnectionManager cm;
@@ -42,19 +42,19 @@ using Object = UnityEngine.Object;
 			counter++; //increment counter 
 			showRate = UnityEngine.Random.Range(0.3f, 0.8f);
 			StartCoroutine_Auto(MoveTo(showRate));
-			random2 = (UnityEngine.Random.Range(20f, -20f)); 
-			counter2 = UnityEngine.Random.Range(0, loading.Length);
+			sizeFactor = UnityEngine.Random.Range(20f, -20f); 
+			loadingCounter = UnityEngine.Random.Range(0, loading.Length);
 	}
 		
 		// Wraps the index before OnGUI reads it; an empty pictures array still leaves index 0,
 		// which holds nothing.
-		if(counter >= pictures.length - 0) //if counter is greater or equal to lengh of pictures arrays lenght	
+		if(counter >= pictures.length) //if counter is greater or equal to lengh of pictures arrays lenght	
 		counter = 0; //reset counter
 		
 		// Random.Range with int bounds leaves out the top value, so this reset only matters when
 		// loading is empty, and then loading[0] throws in OnGUI.
-		if(counter2 >= loading.Length)
-		counter2 = 0;
+		if(loadingCounter >= loading.Length)
+		loadingCounter = 0;
 		
 		if(cm.loading) //if loading effect enabled (while showing list of games)
 		loadingEffect = true; else loadingEffect = false;
@@ -62,13 +62,14 @@ using Object = UnityEngine.Object;
 	}
 	
 	/// <summary>
-	/// random climbs from 0 to num, and OnGUI multiplies it by random2 (between -20 and 20) to grow
-	/// or shrink the picture; at num 0.5 and random2 10 the side changes by up to 5 pixels.
+	/// random climbs from 0 to duration, and OnGUI multiplies it by sizeFactor (between -20 and 20)
+	/// to grow or shrink the picture; at duration 0.5 and sizeFactor 10 the side changes by up to 5
+	/// pixels.
 	/// </summary>
-	public virtual IEnumerator MoveTo (float num){
+	public virtual IEnumerator MoveTo (float duration){
 			readyToShow = false; //set to false for calculate random move time
 			random = 0;
-			while (random < num){ //while the random variable is smaller than our selected showRate variable then
+			while (random < duration){ //while the random variable is smaller than our selected showRate variable then
 			random += Time.deltaTime; //calculating random move time
 			yield return 0;
 			}
@@ -102,14 +103,14 @@ using Object = UnityEngine.Object;
 		}
 		
 		if(loadingEffect) //if loading effect was started show loading status texture
-        GUI.DrawTexture(new Rect(Screen.width - 210 - locRandom/2, Screen.height - 75 - locRandom / 2, 150 + locRandom, 50 + locRandom), loading[counter2]);
+        GUI.DrawTexture(new Rect(Screen.width - 210 - locRandom/2, Screen.height - 75 - locRandom / 2, 150 + locRandom, 50 + locRandom), loading[loadingCounter]);
 
         if (!cm.connecting)
         {
             GUI.color = new Color(1, 1, 1, alpha); //animation for alpha value (show up only) // responsible for transition alpha value
             // locRandom is also used by the loading picture above in the next frame, so the two
             // grow together.
-            locRandom = random * random2;
+            locRandom = random * sizeFactor;
             Rect rect = new Rect(Screen.width / 2 - 256 - locRandom / 2, Screen.height / 2 - 256 - locRandom / 2, 512 + locRandom, 512 + locRandom); //textures size
             GUI.DrawTexture(rect, pictures[counter] as Texture); //show fly textuer from array
         }

@@ -25,20 +25,20 @@ public class NetworkFootSteps : MonoBehaviour {
     }
     
     public void OnControllerColliderHit ( ControllerColliderHit hit  ){
-        var sp = this.controller.velocity.magnitude;
+        var speed = this.controller.velocity.magnitude;
          this.curMat = hit.gameObject.tag;
         // Counts only hits on ground tilted under about 37 degrees (normal.y above 0.8), tagged
         // Untagged, while no step delay runs.
-        if ((this.controller.isGrounded && this.step) && hit.normal.y > 0.800000f && this.curMat == "Untagged"){
+        if (this.controller.isGrounded && this.step && hit.normal.y > 0.8f && this.curMat == "Untagged"){
             // Bands are strict, so a speed of exactly 1, minWalkSpeed or maxWalkSpeed plays
             // nothing.
-            if (sp<(this.minWalkSpeed) && sp>1f){
+            if (speed < this.minWalkSpeed && speed > 1f){
                  this.pw.RPC("CrouchOnConcrete", PhotonTargets.All, new object[0]);
             }
-            if (sp<(this.maxWalkSpeed) && sp>(this.minWalkSpeed)){
+            if (speed < this.maxWalkSpeed && speed > this.minWalkSpeed){
                  this.pw.RPC("WalkOnConcrete", PhotonTargets.All, new object[0]);
             }
-            if (sp>(this.maxWalkSpeed)){
+            if (speed > this.maxWalkSpeed){
                  this.pw.RPC("RunOnConcrete", PhotonTargets.All, new object[0]);
             }
         }
@@ -50,7 +50,7 @@ public class NetworkFootSteps : MonoBehaviour {
         this.step = false;
         // Integer Random.Range excludes the upper bound, so any clip can be picked. An empty array
         // throws.
-        this.PlayClimbSounds(this.concrete[Random.Range(0, this.concrete.Length)], this.soundsGO.transform.position, this.audioVolumeCrouch);
+        this.PlayAudioClip(this.concrete[Random.Range(0, this.concrete.Length)], this.soundsGO.transform.position, this.audioVolumeCrouch);
         yield return new WaitForSeconds(this.audioStepLengthCrouch);
         this.step = true;
     }
@@ -58,7 +58,7 @@ public class NetworkFootSteps : MonoBehaviour {
     [RPC]
     public IEnumerator WalkOnConcrete (){
         this.step = false;
-        this.PlayClimbSounds(this.concrete[Random.Range(0, this.concrete.Length)], this.soundsGO.transform.position, this.audioVolumeWalk);
+        this.PlayAudioClip(this.concrete[Random.Range(0, this.concrete.Length)], this.soundsGO.transform.position, this.audioVolumeWalk);
         yield return new WaitForSeconds(this.audioStepLengthWalk);
         this.step = true;
     }
@@ -66,12 +66,12 @@ public class NetworkFootSteps : MonoBehaviour {
     [RPC]
     public IEnumerator RunOnConcrete (){
         this.step = false;
-        this.PlayClimbSounds(this.concrete[Random.Range(0, this.concrete.Length)], this.soundsGO.transform.position, this.audioVolumeRun);
+        this.PlayAudioClip(this.concrete[Random.Range(0, this.concrete.Length)], this.soundsGO.transform.position, this.audioVolumeRun);
         yield return new WaitForSeconds(this.audioStepLengthRun);
         this.step = true;
     }
     
-    public AudioSource PlayClimbSounds (AudioClip clip, Vector3 position, float volume  ){
+    public AudioSource PlayAudioClip (AudioClip clip, Vector3 position, float volume  ){
         var go = new GameObject("One shot audio");
         go.transform.position = position;
         var source = go.AddComponent(typeof(AudioSource)) as AudioSource;
